@@ -1,0 +1,5 @@
+public enum Character
+{
+    FireBoy,
+    WaterGirl
+}
