@@ -234,6 +234,18 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void ReplaysFromLevelTenShowAnInterstitialAtTheLoseRate()
+    {
+        Play(10);
+        DataManagement.instance.LoseRate = 100;
+        Assert.Contains("Ad shown: interstitial", Run(() => GameManagement.instance.GameOver(Character.FireBoy), "wait 2.1"));
+        Assert.Equal(10, DataManagement.instance.LoseRate);
+        DataManagement.instance.LoseRate = -1;
+        Assert.DoesNotContain("Ad shown", Run(() => GameManagement.instance.GameOver(Character.FireBoy), "wait 2.1"));
+        Assert.Equal((9, "Level 10"), (DataManagement.instance.LoseRate, Scene));
+    }
+
+    [Fact]
     public void DeathOfflineReplaysTheLevelOrRevivesAtTheCheckpoint()
     {
         string log = Play(2, "net off", "move -1", "wait 2.8", "move 0");
@@ -264,7 +276,7 @@ public class GameTests : IDisposable
         Run(() => GameManagement.instance.GameOver(Character.WaterGirl));
         Assert.Equal((0, "5"), (DataManagement.instance.ReviveCount, Find("Revive").GetComponentInChildren<Text>().text));
         Assert.Contains("Ads Reward: 2, Revive, 0", Run("wait 6.1"));
-        Assert.Equal(0f, At("FireBoy").y - 0.5f, 3);
+        Assert.Equal(Vector3.zero, (Vector3)Field("fireBoySavePoint"));
     }
 
     [Fact]
