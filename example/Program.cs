@@ -159,7 +159,15 @@ public static class Host
                 Physics();
                 break;
             default:
-                Level(int.Parse(scene.Substring("Level ".Length)), canvas);
+                if (scene.StartsWith("Level ") && int.TryParse(scene.Substring("Level ".Length), out int number))
+                {
+                    Level(number, canvas);
+                }
+                else
+                {
+                    Debug.Log("no scene named " + scene);
+                }
+
                 break;
         }
     }

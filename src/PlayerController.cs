@@ -92,6 +92,7 @@ public class PlayerController : MonoBehaviour
     public void Revival()
     {
         dead = false;
+        clip = null;
         Play(Clip.idle);
     }
 

@@ -254,7 +254,7 @@ public class GameTests : IDisposable
         Assert.Contains("Firebase GameOver: Level = 2", Run("wait 2"));
         Assert.Equal(0f, At("FireBoy").x);
         Run("move 1", "wait 1.2", "move -1", "wait 3.8", "move 0", "wait 1.1");
-        Assert.Equal(("Idle", ((Vector3)Field("fireBoySavePoint")).x), (Animation("FireBoy"), At("FireBoy").x));
+        Assert.Equal(("Idle", "Idle", ((Vector3)Field("fireBoySavePoint")).x), (Animation("FireBoy"), Animation("WaterGirl"), At("FireBoy").x));
         Assert.NotNull(Find("Controller"));
     }
 
