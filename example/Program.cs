@@ -122,9 +122,9 @@ public static class Host
 
     private static void State()
     {
-        Console.WriteLine($"scene {SceneManager.GetActiveScene().name}, time scale {Time.timeScale}");
+        Console.WriteLine($"scene {SceneManager.GetActiveScene().name}, time scale {Time.timeScale}, camera size {Camera.main?.orthographicSize}");
 
-        foreach (GameObject hero in new[] { Tag.fireBoy, Tag.waterGirl, "PhysicsTest", "Player", "Camera" }.Select(Find).Where(h => h))
+        foreach (GameObject hero in new[] { Tag.fireBoy, Tag.waterGirl, "FireBoyFlag(Clone)", "WaterGirlFlag(Clone)", "PhysicsTest", "Player", "Camera" }.Select(Find).Where(h => h))
         {
             Console.WriteLine($"{hero.name} at {hero.transform.position}, {hero.GetComponentInChildren<Animator>()?.state ?? "-"}, "
                 + $"{hero.GetComponentInChildren<SpriteRenderer>()?.sortingLayerName ?? "-"}, parent {(hero.transform.parent ? hero.transform.parent.name : "none")}");
@@ -285,6 +285,7 @@ public static class Host
         Trigger(Make("Checkpoint", null, 6, 1), 1, 2).AddComponent(new Checkpoint());
 
         GameObject platform = Make("Platform", null, 9, 0.25f);
+        platform.layer = LayerMask.NameToLayer(Tag.bothFloor);
         platform.AddComponent(new BoxCollider2D { size = new Vector2(2, 0.5f) });
         platform.AddComponent(new BoxCollider2D { size = new Vector2(2, 0.5f), offset = new Vector2(0, 0.5f), isTrigger = true });
         platform.AddComponent(new Interactive());
