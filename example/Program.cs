@@ -124,10 +124,12 @@ public static class Host
     {
         Console.WriteLine($"scene {SceneManager.GetActiveScene().name}, time scale {Time.timeScale}, camera size {Camera.main?.orthographicSize}");
 
-        foreach (GameObject hero in new[] { Tag.fireBoy, Tag.waterGirl, "FireBoyFlag(Clone)", "WaterGirlFlag(Clone)", "PhysicsTest", "Player", "Camera" }.Select(Find).Where(h => h))
+        foreach (GameObject shown in new[] { Tag.fireBoy, Tag.waterGirl, "FireBoyFlag(Clone)", "WaterGirlFlag(Clone)", "Torch", "PhysicsTest", "Player", "Camera" }.Select(Find).Where(h => h))
         {
-            Console.WriteLine($"{hero.name} at {hero.transform.position}, {hero.GetComponentInChildren<Animator>()?.state ?? "-"}, "
-                + $"{hero.GetComponentInChildren<SpriteRenderer>()?.sortingLayerName ?? "-"}, parent {(hero.transform.parent ? hero.transform.parent.name : "none")}");
+            Animator animator = shown.GetComponentInChildren<Animator>();
+            string animation = animator == null ? "-" : animator.enabled ? $"{animator.state ?? "playing"} at speed {animator.speed:F2}" : "stopped";
+            Console.WriteLine($"{shown.name} at {shown.transform.position}, {animation}, "
+                + $"{shown.GetComponentInChildren<SpriteRenderer>()?.sortingLayerName ?? "-"}, parent {(shown.transform.parent ? shown.transform.parent.name : "none")}");
         }
 
         Console.WriteLine("shown: " + string.Join(", ", panels.Where(p => p && p.activeInHierarchy).Select(p => p.name)));
