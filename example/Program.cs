@@ -124,7 +124,7 @@ public static class Host
     {
         Console.WriteLine($"scene {SceneManager.GetActiveScene().name}, time scale {Time.timeScale}, camera size {Camera.main?.orthographicSize}");
 
-        foreach (GameObject shown in new[] { Tag.fireBoy, Tag.waterGirl, "FireBoyFlag(Clone)", "WaterGirlFlag(Clone)", "Torch", "PhysicsTest", "Player", "Camera" }.Select(Find).Where(h => h))
+        foreach (GameObject shown in new[] { Tag.fireBoy, Tag.waterGirl, "FireBoyFlag(Clone)", "WaterGirlFlag(Clone)", "Ghost", "Ghost2", "Torch", "PhysicsTest", "Player", "Camera" }.Select(Find).Where(h => h))
         {
             Animator animator = shown.GetComponentInChildren<Animator>();
             string animation = animator == null ? "-" : animator.enabled ? $"{animator.state ?? "playing"} at speed {animator.speed:F2}" : "stopped";
