@@ -15,6 +15,7 @@ public class Ghost : MonoBehaviour
     private Vector3 target;
     private bool facingRight;
     private SpriteRenderer spriteRenderer;
+    private bool isDead;
 
     private void Awake()
     {
@@ -57,6 +58,9 @@ public class Ghost : MonoBehaviour
 
     private void Dead()
     {
+        // Destroy takes effect after the frame, so a second call in the same frame does nothing.
+        if (isDead) return;
+        isDead = true;
         stage.happiness -= new System.Action(Dead);
         Instantiate(deadEffect, transform.position, Quaternion.identity);
         Destroy(gameObject);

@@ -49,8 +49,8 @@ public class TimelineCutScence : MonoBehaviour
         {
             var clips = timeAsset . GetOutputTrack ( idx ) . GetClips ( );
             // Only the first clip of each output track counts, and each one is a skippable section
-            // in track order.
-            _clips . Add ( clips . ToList ( ) [ 0 ] );
+            // in track order; a track with no clips adds none.
+            _clips . AddRange ( clips . Take ( 1 ) );
         }
 
         var _currentTime = 0.0f;

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
+using UnityEngine.Timeline;
 using UnityEngine.UI;
 using Xunit;
 
@@ -107,6 +108,11 @@ public class GameTests : IDisposable
         Assert.Equal(3.4, Find("Cutscene").GetComponent<PlayableDirector>().time, 3);
         Assert.Equal(0, Time.timeScale);
         Run("tap", "wait 1");
+        Assert.Equal((1f, null), (Time.timeScale, Find("Cutscene")));
+        // A track with no clips adds no section.
+        Run("load Cutscene");
+        Find("Cutscene").GetComponent<TimelineCutScence>().timeAsset.tracks.Insert(1, new TrackAsset());
+        Run("send Cutscene StartPlayCutscene", "tap", "tap", "tap", "tap", "wait 1");
         Assert.Equal((1f, null), (Time.timeScale, Find("Cutscene")));
     }
 
