@@ -350,10 +350,10 @@ public class GameManagement : MonoBehaviour
 
     private void SkipLevel()
     {
-        DataManagement.instance.SkipCount = 0;
+        DataManagement.instance.SkipCount = Config.skipCountDefault;
 
-        // Advances up to index 31, loading "Level 32" at most; beyond that returns to the menu.
-        if (currentLevel + 1 <= 30)
+        // Advances up to index 30, loading "Level 31" at most; beyond that returns to the menu.
+        if (currentLevel + 1 <= Config.maxLevel)
         {
             currentLevel++;
             DataManagement.instance.CurrentLevel = currentLevel;

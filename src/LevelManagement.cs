@@ -16,20 +16,20 @@ public class LevelManagement : MonoBehaviour
         int level = DataManagement.instance.UnlockLevel;
 
         // Buttons from 0 through the unlocked index are set up; the array must hold at least
-        // UnlockLevel + 1 entries, plus one more once that index reaches 30.
+        // UnlockLevel + 1 entries, plus one more once that index reaches Config.maxLevel.
         for (int i = 0; i <= level; i++)
         {
             levelButton[i].gameObject.GetComponent<Image>().sprite = i == level ? currentSprite : unlockSprite;
             levelButton[i].gameObject.GetComponentInChildren<Text>().text = (i + 1).ToString();
 
-            if (i == level && i < 30)
+            if (i == level && i < Config.maxLevel)
             {
                 levelButton[i].gameObject.GetComponentInChildren<Text>().color = textColor;
             }
 
             // Past the last real level the "coming soon" tag sits on the button after the current
             // one.
-            if (i == level && i >= 30)
+            if (i == level && i >= Config.maxLevel)
             {
                 comingSoon.transform.parent = levelButton[i + 1].gameObject.transform;
                 comingSoon.GetComponent<RectTransform>().anchoredPosition = new Vector2(-15, -5);

@@ -78,7 +78,7 @@ public class SpineTest : MonoBehaviour
         if ( currentTime >= ( float ) direct . duration && change == false )
         {
             change = true;
-            DataManagement . instance . CurrentLevel = 0;
+            DataManagement . instance . CurrentLevel = Config . startLevel;
             SceneNavigation . instance . LoadScene ( "Level 1" );
         }
     }
