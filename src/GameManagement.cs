@@ -116,9 +116,9 @@ public class GameManagement : MonoBehaviour
 
         // Delegates are built once so the same instances are handed to ShowReward on every ad
         // prompt.
-        failed = new Action(Failed);
-        skipEvent = new Action(SkipLevel);
-        reviveEvent = new Action(Revival);
+        failed = Failed;
+        skipEvent = SkipLevel;
+        reviveEvent = Revival;
 
         if (help != null)
         {
@@ -233,12 +233,12 @@ public class GameManagement : MonoBehaviour
         // Any value other than WaterGirl switches to WaterGirl's opposite, FireBoy, so the toggle
         // always lands on one of the two.
         character = character == Character.WaterGirl ? Character.FireBoy : Character.WaterGirl;
-        fireBackground.SetActive(character == Character.FireBoy ? true : false);
-        waterBackground.SetActive(character == Character.WaterGirl ? true : false);
+        fireBackground.SetActive(character == Character.FireBoy);
+        waterBackground.SetActive(character == Character.WaterGirl);
         ChangeEnvironment(fireBoyTilemap, fireBoyTilemapRenderer, fireBoySpriteRenderer, character == Character.FireBoy ? enableAlpha : disableAlpha, character == Character.FireBoy ? "Outside" : "Inside");
         ChangeEnvironment(waterGirlTilemap, waterGirlTilemapRenderer, waterGirlSpriteRenderer, character == Character.WaterGirl ? enableAlpha : disableAlpha, character == Character.WaterGirl ? "Outside" : "Inside");
-        fireBoyController.SwitchController(character == Character.FireBoy ? true : false);
-        waterGirlController.SwitchController(character == Character.WaterGirl ? true : false);
+        fireBoyController.SwitchController(character == Character.FireBoy);
+        waterGirlController.SwitchController(character == Character.WaterGirl);
     }
 
     /// <summary>
@@ -405,7 +405,7 @@ public class GameManagement : MonoBehaviour
 
         if (userCondition)
         {
-            GoogleAnalyticsV3.instance.LogEvent("Game Balance_Data", (currentLevel + 1).ToString(), "GameOver_CurrentHeart", (long)heartCount);
+            GoogleAnalyticsV3.instance.LogEvent("Game Balance_Data", (currentLevel + 1).ToString(), "GameOver_CurrentHeart", heartCount);
         }
 
         GoogleAnalyticsV3.instance.LogEvent("Game Balance_Data", (currentLevel + 1).ToString(), "GameOver_Timeplay", (long)(Time.time - timePlay));

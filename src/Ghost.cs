@@ -28,7 +28,7 @@ public class Ghost : MonoBehaviour
         target = sourcePosition.position;
         stage = FindObjectOfType<Stage>();
         // Unsubscribed in Dead so the destroyed ghost is not called again.
-        stage.happiness += new System.Action(Dead);
+        stage.happiness += Dead;
     }
 
     private void Update()
@@ -61,7 +61,7 @@ public class Ghost : MonoBehaviour
         // Destroy takes effect after the frame, so a second call in the same frame does nothing.
         if (isDead) return;
         isDead = true;
-        stage.happiness -= new System.Action(Dead);
+        stage.happiness -= Dead;
         Instantiate(deadEffect, transform.position, Quaternion.identity);
         Destroy(gameObject);
     }

@@ -72,7 +72,7 @@ public class TimelineCutScence : MonoBehaviour
                 // e.g. start 2 and duration 3 give 4.9.
                 _currentTime = ( float ) ( _clips [ _currentSkipIndex ] . start + _clips [ _currentSkipIndex ] . duration - 0.1f );
                 _currentSkipIndex++;
-                direct . time = ( double ) _currentTime;
+                direct . time = _currentTime;
             }
             if ( _currentSkipIndex == _clips . Count )
             {
