@@ -111,8 +111,7 @@ public class GameManagement : MonoBehaviour
         fireBoySpriteRenderer = GameObject.FindGameObjectWithTag("FireObstacleParent").GetComponentsInChildren<SpriteRenderer>();
         waterGirlSpriteRenderer = GameObject.FindGameObjectWithTag("WaterObstacleParent").GetComponentsInChildren<SpriteRenderer>();
 
-        bool mute = AudioManagement.instance.Mute;
-        soundIcon.sprite = mute ? soundOff : soundOn;
+        soundIcon.sprite = AudioManagement.instance.Mute ? soundOff : soundOn;
 
         // Delegates are built once so the same instances are handed to ShowReward on every ad
         // prompt.
@@ -319,8 +318,7 @@ public class GameManagement : MonoBehaviour
         FirebaseAnalytics.LogEvent("End_game", "Time_stages", ((int)(Time.time - timePlay)).ToString());
         FirebaseAnalytics.LogEvent("End_game", "Dead_stages", deadCount.ToString());
         // User properties
-        int unlockLevel = DataManagement.instance.UnlockLevel;
-        FirebaseAnalytics.SetUserProperty("current_level", (unlockLevel + 1).ToString());
+        FirebaseAnalytics.SetUserProperty("current_level", (DataManagement.instance.UnlockLevel + 1).ToString());
 
         // Interstitials only from the tenth level onward; levels 10, 20 and 30 always show one.
         if (Application.internetReachability != NetworkReachability.NotReachable && currentLevel >= 9)
@@ -357,9 +355,8 @@ public class GameManagement : MonoBehaviour
         {
             currentLevel++;
             DataManagement.instance.CurrentLevel = currentLevel;
-            int unlockLevel = DataManagement.instance.UnlockLevel;
 
-            if (currentLevel > unlockLevel)
+            if (currentLevel > DataManagement.instance.UnlockLevel)
             {
                 DataManagement.instance.UnlockLevel = currentLevel;
             }

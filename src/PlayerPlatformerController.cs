@@ -20,16 +20,13 @@ public class PlayerPlatformerController : PhysicsObject
 
     protected override void ComputeVelocity ( )
     {
-        Vector2 move = Vector2 . zero;
-
         Vector2 dir = target . position - transform . position;
         dir = dir . normalized;
-        move = dir;
 
         print ( dir );
 
         // The direction is unit length, so speed is maxSpeed at any distance, and zero when
         // already on target.
-        targetVelocity = move * maxSpeed;
+        targetVelocity = dir * maxSpeed;
     }
 }
