@@ -29,10 +29,7 @@ public class SpineTest : MonoBehaviour
         {
             var clips = timeAsset . GetOutputTrack ( idx ) . GetClips ( );
             // Tracks with no clips are left out, so indexes count only non-empty tracks.
-            if ( clips . ToList ( ) . Count > 0 )
-            {
-                _clips . Add ( clips . ToList ( ) [ 0 ] );
-            }
+            _clips . AddRange ( clips . Take ( 1 ) );
         }
     }
     void Update ( )
